@@ -28,7 +28,6 @@ internal static class Play
         {
             File.Delete(SavePath);
         }
-        UnityEngine.Random.InitState(1);
         Scenes.Load(name);
         Host.RunFrame();
         return Program.Describe();

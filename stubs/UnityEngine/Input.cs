@@ -24,8 +24,6 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
         Ended,
         Canceled,
     }

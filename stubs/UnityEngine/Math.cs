@@ -206,12 +206,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>
         /// max is excluded, unless it equals min.
@@ -226,7 +221,7 @@ namespace UnityEngine
         /// </summary>
         public static float Range(float min, float max)
         {
-            return min + (float)(generator.NextDouble() * (max - min));
+            return min + (max - min) * generator.Next(0, (1 << 24) + 1) / (float)(1 << 24);
         }
 
         public static Vector2 insideUnitCircle
