@@ -97,7 +97,7 @@ namespace UnityEngine
             Time.timeSinceLevelLoad += deltaTime;
             foreach (var behaviour in Behaviours(false))
             {
-                if (IsLive(behaviour) && !behaviour.started)
+                if (IsLive(behaviour))
                 {
                     behaviour.started = true;
                     Send(behaviour, "Start");

@@ -11,13 +11,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        private string objectName;
-
-        public virtual string name
-        {
-            get { return objectName; }
-            set { objectName = value; }
-        }
+        public virtual string name { get; set; }
 
         /// <summary>
         /// As in the engine, a destroyed object compares equal to null.

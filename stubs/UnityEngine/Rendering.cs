@@ -1,6 +1,5 @@
 // Stand-in for the game engine (not the engine itself): nothing is drawn; what the renderer would
 // draw is kept as plain data for the host to print.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -93,16 +92,12 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        private readonly List<Vector3> positions = new List<Vector3>();
+        private Vector3[] positions = new Vector3[0];
 
         public int positionCount
         {
-            get { return positions.Count; }
-            set
-            {
-                positions.RemoveRange(System.Math.Min(value, positions.Count), System.Math.Max(positions.Count - value, 0));
-                positions.AddRange(new Vector3[System.Math.Max(value - positions.Count, 0)]);
-            }
+            get { return positions.Length; }
+            set { System.Array.Resize(ref positions, value); }
         }
 
         public void SetPosition(int index, Vector3 position)
