@@ -180,7 +180,7 @@ namespace UnityEngine
 
         internal static string DefaultDataPath()
         {
-            return DataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "space-game");
+            return DataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "space-game");
         }
     }
 }
