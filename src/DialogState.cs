@@ -61,7 +61,7 @@ public class DialogState : State
         questionLabel.Text = ReplaceTagValues(currentNode.text, container);
         List<Answer> answers = currentNode.GetAvailableAnswers(container);
         // maxNodeSize limits selector clamping; with zero available answers it becomes 0 and the
-        // clamp range turns to 0..-1.
+        // selector stays on the empty first slot.
         maxNodeSize = answers.Count;
         // Loops over all maxSize slots so labels and answers beyond the available count are
         // cleared and never show stale entries.
@@ -119,8 +119,11 @@ public class DialogState : State
 
     private void SelectCurrentAnswer()
     {
-        // The answer slot can be null when a node has no answers, so the call receives whatever is
-        // stored at the selected index.
+        // The answer slot is null when a node has no answers; then there is nothing to choose.
+        if (answers[currentSelectorId] == null)
+        {
+            return;
+        }
         dialog.SelectAnswer(answers[currentSelectorId]);
         if (dialog.IsDialogEnded())
         {
@@ -137,7 +140,7 @@ public class DialogState : State
         currentSelectorId = id;
         // Clamp keeps the index within the visible answers; moving down from the last answer stays
         // on it.
-        currentSelectorId = Mathf.Clamp(currentSelectorId, 0, maxNodeSize - 1);
+        currentSelectorId = Mathf.Clamp(currentSelectorId, 0, Mathf.Max(maxNodeSize - 1, 0));
 
         for (int i = 0; i < maxSize; i++)
         {

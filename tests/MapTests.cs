@@ -116,6 +116,13 @@ public class MapTests
         Assert.Contains("text Question: \"Crew: 3. Fuel: 5. Money: 0.\"", screen);
         Assert.Contains("text Answer 0: \"Leave\" (white)", screen);
         Assert.DoesNotContain("Answer 1", screen);
+
+        Host.AddResource("Configs/dead_end", new TextAsset("{'start_id': 'start', 'end_id': 'end', 'nodes': {'start': {'text': 'Stuck', 'answers': [{'text': 'Go', 'next': 'end', 'conditions': 'money > 99'}]}}}".Replace('\'', '"')));
+        PlayerData.Instance.StartQuest("dead_end");
+        Play.Do("key S");
+        Host.SetInput(Input.mousePosition, keysDown: new[] { KeyCode.Space });
+        Host.RunFrame();
+        Assert.Contains("text Question: \"Stuck\"", Program.Describe());
     }
 
     [Fact]

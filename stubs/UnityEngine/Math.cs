@@ -187,6 +187,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
         /// <summary>
         /// Min is tested first, so with max below min the result is max.
         /// </summary>
