@@ -68,7 +68,7 @@ public class PlayerData
 
     public static void LoadPlayer(map.StarMap startConfigs)
     {
-        // Returns null when no save exists; a corrupt save makes deserialisation throw.
+        // Returns null when no save exists or it can't be read, so a new player starts.
         instance = Load();
         if(instance == null)
         {
@@ -85,7 +85,14 @@ public class PlayerData
     {
         if(File.Exists(savePath))
         {
-            return JsonConvert.DeserializeObject<PlayerData>(File.ReadAllText(savePath));
+            try
+            {
+                return JsonConvert.DeserializeObject<PlayerData>(File.ReadAllText(savePath));
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
         }
 
         return null;

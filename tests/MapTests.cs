@@ -147,5 +147,8 @@ public class MapTests
         Assert.False(Host.QuitRequested);
         Play.Do("key Escape");
         Assert.True(Host.QuitRequested);
+
+        File.WriteAllText(Play.SavePath, "{\"pos\": {\"x\": 8,");
+        Assert.Contains("text Question: \"Captain, the ship is ready. Fuel: 2.\"", Play.Scene("map", keepSave: true));
     }
 }
