@@ -69,6 +69,8 @@ public class LogicTests
     [InlineData("a <= 2", false)]
     [InlineData("have a", true)]
     [InlineData("have c", false)]
+    [InlineData("haven < 4", true)]
+    [InlineData("have bhave", false)]
     public void ConditionsParseEachOperatorWithNumbersOrItems(string text, bool expected)
     {
         var condition = Condition.ParseFromCompactString(text);

@@ -99,11 +99,11 @@ namespace Logic
         public static Condition ParseFromCompactString(string value)
         {
             var stricted = value.Replace(" ", string.Empty);
-            // Any string containing "have" is read this way, so an item name containing "have" is
-            // taken as a have-condition.
-            if (stricted.Contains(HaveTag))
+            // A have-condition starts with the tag and holds no comparison, so an item name may
+            // contain "have".
+            if (stricted.StartsWith(HaveTag) && stricted.IndexOfAny(new[] { '=', '<', '>' }) < 0)
             {
-                var splited = stricted.Split(new string[] { HaveTag }, System.StringSplitOptions.None);
+                var splited = stricted.Split(new string[] { HaveTag }, 2, System.StringSplitOptions.None);
                 if (splited.Length >= 2)
                 {
                     return new Logic.Condition(splited[1], Type.have);
