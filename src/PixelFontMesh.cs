@@ -65,7 +65,8 @@ public sealed class PixelFontMesh : MonoBehaviour
     public void SetText(string newText)
     {
         text = newText;
-        // The whole mesh is regenerated on every change.
+        // The whole mesh is regenerated on every change; the previous one is released.
+        Destroy(Filter.sharedMesh);
         Filter.mesh = GenerateTextMesh(text, fontConfig);
         // Reading Renderer.material creates a per-renderer material instance.
         Renderer.material = fontConfig.GetMaterial();

@@ -36,5 +36,9 @@ public class PixelFontMeshTests
         Assert.Equal("0:0 1:0 0:-1 1:-1 2:-1 3:-1", Cells(label, "ab cdef"));
         Assert.Equal("0:0 1:0 2:0 3:0 4:0 5:0 1:-1 2:-1", Cells(label, "abcdefgh"));
         Assert.Equal("0:0 0:-1 2:-1", Cells(label, "a\nb c"));
+
+        var mesh = label.Filter.mesh;
+        label.Text = "d";
+        Assert.True(mesh == null);
     }
 }

@@ -14,6 +14,11 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
+
+        public Mesh sharedMesh
+        {
+            get { return mesh; }
+        }
     }
 
     public class Shader : Object
