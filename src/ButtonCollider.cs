@@ -88,8 +88,8 @@ public class ButtonCollider : MonoBehaviour
         }
 
         // For the mouse, a release over the button is enough; the press may have started
-        // elsewhere.
-        if ((Input.GetMouseButtonUp(0))) // with mouse
+        // elsewhere. While there are touches the mouse is only their simulation, so it is skipped.
+        if (Input.touches.Length == 0 && Input.GetMouseButtonUp(0)) // with mouse
         {
             RaycastHit hit;
             if (buttonCollider.Raycast(MainCamera.mainCamera.ScreenPointToRay(Input.mousePosition), out hit, SCREEN_RAY_LENGTH))

@@ -32,6 +32,14 @@ public class DuelTests
         screen = Play.Do("wait 2.3");
         Assert.Contains("text Player params: \"Player | (HP) 125  | (A) 100 (S)25 | {E} 3 (+3) | {Heat} 0 (-2)\" (white)", screen);
         Assert.Contains("(gray)", screen);
+
+        // The engine reports a touch as the mouse too, by default; the button still fires once.
+        foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+        {
+            Host.SetInput(new Vector3(220, 120), phase == TouchPhase.Began, phase == TouchPhase.Ended, touches: new[] { new Touch { position = new Vector2(220, 120), phase = phase } });
+            Host.RunFrame();
+        }
+        Assert.Contains("Player | (HP) 125  | (A) 100 (S)25 | {E} 2 (+3)", Program.Describe());
     }
 
     [Fact]
