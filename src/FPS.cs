@@ -22,7 +22,7 @@ public class FPS : MonoBehaviour
 
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.time;
         // This overrides any font size set in the inspector.
         textStyle.fontSize = 40;
         DontDestroyOnLoad(this);
@@ -30,7 +30,7 @@ public class FPS : MonoBehaviour
 
     void Update()
     {
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        if (Time.time - timeA <= 1)
         {
             fps++;
         }
@@ -39,7 +39,7 @@ public class FPS : MonoBehaviour
             // Counts the frames in a window just over one second long. The +1 includes the frame
             // that closes the window.
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
     }

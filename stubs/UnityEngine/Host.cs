@@ -33,8 +33,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys what is loaded, builds the new scene, then wakes its active objects in
-        /// creation order, as the engine does once a scene is read.
+        /// Destroys what is loaded and starts the clocks afresh, builds the new scene, then wakes
+        /// its active objects in creation order, as the engine does once a scene is read.
         /// </summary>
         public static void LoadScene(Action build)
         {
@@ -44,6 +44,7 @@ namespace UnityEngine
             }
             assets.Clear();
             labels.Clear();
+            Time.time = 0;
             Time.timeSinceLevelLoad = 0;
             QuitRequested = false;
             loading = true;
@@ -94,6 +95,7 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime = FrameTime)
         {
             Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
             Time.timeSinceLevelLoad += deltaTime;
             foreach (var behaviour in Behaviours(false))
             {
