@@ -72,8 +72,7 @@ public class StarShipController : MonoBehaviour
 
     public void Hit(int damage)
     {
-        // Always shows "-1" regardless of the damage value.
-        TextEffects.Show(transform.position + ((Vector3) Random.insideUnitCircle)*0.2f + Vector3.forward, "-1", Color.red);
+        TextEffects.Show(transform.position + ((Vector3) Random.insideUnitCircle)*0.2f + Vector3.forward, "-" + damage, Color.red);
 
     }
 
