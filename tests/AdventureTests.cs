@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 10: the adventure scene, driven by clicks.
+/// The adventure scene, driven by clicks.
 /// </summary>
 public class AdventureTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 11, the duel scene, and job 12, the floating texts, FPS label and billboards.
+/// The duel scene, and the floating texts, FPS label and billboards.
 /// </summary>
 public class DuelTests
 {

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using Xunit;
 
 /// <summary>
-/// Job 13, the dialog library as a caller uses it, and the rules the dialogs rest on.
+/// The dialog library as a caller uses it, and the rules the dialogs rest on.
 /// </summary>
 public class LogicTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 7: the map scene, driven by keys.
+/// The map scene, driven by keys.
 /// </summary>
 public class MapTests
 {
