@@ -8,10 +8,10 @@ public class DialogState : State
     [SerializeField]
     private PixelFontMesh questionLabel;
     [SerializeField]
-    private PixelFontMesh[] answerLabel = new PixelFontMesh[4];
+    private PixelFontMesh[] answerLabel = new PixelFontMesh[maxSize];
 
     [SerializeField]
-    private Answer[] answers = new Answer[4];
+    private Answer[] answers = new Answer[maxSize];
     public const int maxSize = 4;
 
     [SerializeField]
